@@ -22,7 +22,13 @@ public class Host
 
 	public static void Main (string[] args)
 	{
-		Host host = new Host (args.Length > 0 ? args [0] : "Level");
+		Host host;
+		try {
+			host = new Host (args.Length > 0 ? args [0] : "Level");
+		} catch (ArgumentException e) {
+			Console.WriteLine (e.Message);
+			return;
+		}
 		for (string line = Console.ReadLine (); line != null; line = Console.ReadLine ()) {
 			try {
 				Console.Write (host.Run (line));

@@ -151,7 +151,9 @@ public class LevelMenuTests : GameTest
 		Assert.True (Shown ("StageClearMenu"));
 		Assert.Equal ("1/5", Text ("StageTreasureText"));
 		Assert.True (Shown ("Star1") && Shown ("Star2") && Shown ("Star3"));
-		Run ("click PauseButton");
+		string time = Text ("ClockText");
+		Run ("wait 30", "click PauseButton");
+		Assert.Equal (time, Text ("ClockText"));
 		Assert.False (GameManager.paused);
 	}
 
