@@ -291,7 +291,7 @@ public class Player : MonoBehaviour
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.JUMP);
         }
 
-        if (rwPlayer.GetButtonUp("Jump") && canDoubleJump && velocity.y >= 0 && Mathf.Abs(velocity.y) > jumpVelocityMin)
+        if (rwPlayer.GetButtonUp("Jump") && canDoubleJump && velocity.y * gravityDir >= 0 && Mathf.Abs(velocity.y) > jumpVelocityMin)
         {
             velocity.y = jumpVelocityMin * gravityDir;
         }

@@ -86,7 +86,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				hammerBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				hammerBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (hammerBlinkTimer % 4f == 0)
 				{
 					if (hammerBlinkState == 1)
@@ -127,7 +127,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				featherBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				featherBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (featherBlinkTimer % 4f == 0)
 				{
 					if (featherBlinkState == 1)
@@ -168,7 +168,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				bootsBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				bootsBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (bootsBlinkTimer % 4f == 0)
 				{
 					if (bootsBlinkState == 1)
@@ -209,7 +209,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				beanBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				beanBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (beanBlinkTimer % 4f == 0)
 				{
 					if (beanBlinkState == 1)
@@ -250,7 +250,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				shieldBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				shieldBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (shieldBlinkTimer % 4f == 0)
 				{
 					if (shieldBlinkState == 1)
@@ -291,7 +291,7 @@ public class PowerIconManager : MonoBehaviour
 			{
 				
 				//handle blinking
-				eyeBlinkTimer += Mathf.Floor(Time.deltaTime * 100f);
+				eyeBlinkTimer += Mathf.Max(1f, Mathf.Floor(Time.deltaTime * 100f));
 				if (eyeBlinkTimer % 4f == 0)
 				{
 					if (eyeBlinkState == 1)
@@ -332,69 +332,87 @@ public class PowerIconManager : MonoBehaviour
 		//hammer
 		if (type == 1f)
 		{
+			if (!hammerActive)
+			{
+				SetIconPosition(1f);
+				hammerIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			hammerActive = true;
 			hammerTimer = 0;
 			hammerTimerMax = maxTime;
 			hammerIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(1f);
-			hammerIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 		//feather
 		if (type == 2f)
 		{
+			if (!featherActive)
+			{
+				SetIconPosition(2f);
+				featherIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			featherActive = true;
 			featherTimer = 0;
 			featherTimerMax = maxTime;
 			featherIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(2f);
-			featherIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 		//boots
 		if (type == 3f)
 		{
+			if (!bootsActive)
+			{
+				SetIconPosition(3f);
+				bootsIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			bootsActive = true;
 			bootsTimer = 0;
 			bootsTimerMax = maxTime;
 			bootsIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(3f);
-			bootsIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 		//bean
 		if (type == 4f)
 		{
+			if (!beanActive)
+			{
+				SetIconPosition(4f);
+				beanIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			beanActive = true;
 			beanTimer = 0;
 			beanTimerMax = maxTime;
 			beanIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(4f);
-			beanIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 		//shield
 		if (type == 5f)
 		{
+			if (!shieldActive)
+			{
+				SetIconPosition(5f);
+				shieldIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			shieldActive = true;
 			shieldTimer = 0;
 			shieldTimerMax = maxTime;
 			shieldIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(5f);
-			shieldIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 
 		//eye
 		if (type == 6f)
 		{
+			if (!eyeActive)
+			{
+				SetIconPosition(6f);
+				eyeIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
+				activeIcons++;
+			}
 			eyeActive = true;
 			eyeTimer = 0;
 			eyeTimerMax = maxTime;
 			eyeIcon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-			SetIconPosition(6f);
-			eyeIcon.GetComponent<RectTransform>().anchoredPosition = iconPosition;
-			activeIcons++;
 		}
 	}
 

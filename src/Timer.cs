@@ -39,7 +39,7 @@ public class Timer : MonoBehaviour {
 		}
 		
 		if (seconds < 10) {
-			secString = "0" + string.Format("{0:0.00}", seconds);
+			secString = string.Format("{0:00.00}", seconds);
 		}
 		else {
 			secString = string.Format("{0:0.00}", seconds);

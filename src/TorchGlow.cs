@@ -27,5 +27,6 @@ public class TorchGlow : MonoBehaviour {
 
 	public void MakeBrighter() {
 		brightness = 0.15f;
+		GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, brightness);
 	}
 }

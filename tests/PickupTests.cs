@@ -34,7 +34,8 @@ public class PickupTests : GameTest
 		Run ("wait 1", "down Jump");
 		Assert.True (player.boots);
 		Assert.Equal (20 + 8 - 1, player.velocity.y, 3);
-		Place ("Player", 10, 0.5f);
+		// at the bobbing feather's height, so that he touches it wherever it is
+		Place ("Player", 10, Position ("Feather").y);
 		Run ("wait 1", "wait 60");
 		Assert.True (player.feather);
 		Assert.Equal (-5, player.velocity.y, 3);

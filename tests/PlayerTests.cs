@@ -34,6 +34,10 @@ public class PlayerTests : GameTest
 	{
 		Start ("Level", "wait 1", "down Jump", "wait 3", "up Jump");
 		Assert.Equal (10 - 1, player.velocity.y, 3);
+		// upside down with the bean, the cut goes the other way
+		Place ("Player", 86, 0.5f);
+		Run ("wait 60", "down Jump", "wait 3", "up Jump");
+		Assert.Equal (-(10 - 1), player.velocity.y, 3);
 	}
 
 	[Fact]
