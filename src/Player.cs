@@ -88,9 +88,9 @@ public class Player : MonoBehaviour
         Vector3 daggerPos = new Vector3(transform.position.x, transform.position.y, 0);
         Vector3 shieldPos = new Vector3(transform.position.x, transform.position.y, -4);
         // instantiate dagger objects
-        dagger = Instantiate(dagger, daggerPos, Quaternion.identity) as GameObject;
-        daggerUp = Instantiate(daggerUp, daggerPos, Quaternion.identity) as GameObject;
-        shield = Instantiate(shield, shieldPos, Quaternion.identity) as GameObject;
+        dagger = Instantiate(dagger, daggerPos, Quaternion.identity);
+        daggerUp = Instantiate(daggerUp, daggerPos, Quaternion.identity);
+        shield = Instantiate(shield, shieldPos, Quaternion.identity);
         controller = GetComponent<Controller2D>();
         grounded = true;
         shaderGUItext = Shader.Find("GUI/Text Shader");
@@ -260,7 +260,7 @@ public class Player : MonoBehaviour
         if (rwPlayer.GetButtonDown("Jump") && floorCollision)
         {
             velocity.y = (jumpVelocityMax + bootsVelocity) * gravityDir;
-            GameObject jumpPuffInstance = Instantiate(jumpPuff, transform.position, Quaternion.identity) as GameObject;
+            GameObject jumpPuffInstance = Instantiate(jumpPuff, transform.position, Quaternion.identity);
             jumpPuffInstance.GetComponent<SpriteRenderer>().flipY = spriteRenderer.flipY;
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.JUMP);
         }
@@ -269,7 +269,7 @@ public class Player : MonoBehaviour
             velocity.y = (doubleJumpVelocity + (bootsVelocity / 4)) * gravityDir;
             canDoubleJump = false;
             animator.SetBool("doubleJump", true);
-            GameObject doubleJumpPuffInstance = Instantiate(doubleJumpPuff, transform.position, Quaternion.identity) as GameObject;
+            GameObject doubleJumpPuffInstance = Instantiate(doubleJumpPuff, transform.position, Quaternion.identity);
             doubleJumpPuffInstance.GetComponent<SpriteRenderer>().flipY = spriteRenderer.flipY;
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.DOUBLE_JUMP);
         }
@@ -286,7 +286,7 @@ public class Player : MonoBehaviour
             }
             hanging = false;
             hangTimer = 0;
-            GameObject doubleJumpPuffInstance = Instantiate(doubleJumpPuff, transform.position, Quaternion.identity) as GameObject;
+            GameObject doubleJumpPuffInstance = Instantiate(doubleJumpPuff, transform.position, Quaternion.identity);
             doubleJumpPuffInstance.GetComponent<SpriteRenderer>().flipY = spriteRenderer.flipY;
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.JUMP);
         }
@@ -445,7 +445,7 @@ public class Player : MonoBehaviour
         //check for a landing
         if (!grounded && floorCollision && puffDelayReached)
         {
-            GameObject landingPuffInstance = Instantiate(landingPuff, transform.position, Quaternion.identity) as GameObject;
+            GameObject landingPuffInstance = Instantiate(landingPuff, transform.position, Quaternion.identity);
             landingPuffInstance.GetComponent<SpriteRenderer>().flipY = spriteRenderer.flipY;
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.LAND);
         }
@@ -644,7 +644,7 @@ public class Player : MonoBehaviour
             {
                 alive = false;
                 spriteRenderer.color = new Color(1, 1, 1, 0); //make player invisible
-                GameObject deathInstance = Instantiate(deathGfx, transform.position, Quaternion.identity) as GameObject;
+                GameObject deathInstance = Instantiate(deathGfx, transform.position, Quaternion.identity);
                 deathInstance.GetComponent<DeathGfx>().SetValues(velocity, GetComponent<SpriteRenderer>().flipX);
                 GameObject.FindGameObjectWithTag("LevelManager").GetComponent<LevelManager>().canPause = false;
                 dagger.GetComponent<Dagger>().HideDagger();
