@@ -323,7 +323,7 @@ public class Player : MonoBehaviour
             daggerOut = false;
             daggerTimer = 0;
 
-            GameObject puffInstance = Instantiate(puff, transform.position, Quaternion.identity);
+            Instantiate(puff, transform.position, Quaternion.identity);
 
             Vector3 teleportPosition;
             if (daggerType == 1)
@@ -340,7 +340,7 @@ public class Player : MonoBehaviour
 
             SetWhiteShader();
             Vector3 teleportPuffPosition = new Vector3(transform.position.x, transform.position.y, -2);
-            GameObject teleportPuffInstance = Instantiate(puff, teleportPuffPosition, Quaternion.identity);
+            Instantiate(puff, teleportPuffPosition, Quaternion.identity);
             GameObject.Find("Main Camera").GetComponent<CameraFollow>().StartShake(1);
             GameObject.FindGameObjectWithTag("AudioHandler").GetComponent<AudioHandler>().PlaySfx(Sounds.TELEP);
         }
@@ -650,7 +650,7 @@ public class Player : MonoBehaviour
                 dagger.GetComponent<Dagger>().HideDagger();
                 if (daggerOut)
                 {
-                    GameObject puffInstance = Instantiate(puff, dagger.transform.position, Quaternion.identity);
+                    Instantiate(puff, dagger.transform.position, Quaternion.identity);
                 }
             }
 

@@ -48,7 +48,7 @@ public class PortalPurple : MonoBehaviour {
     {
         if (collision.gameObject.tag == "Dagger" && active && collision.gameObject.GetComponent<Dagger>().GetActive() && portal != null)
         {
-            GameObject puffInstance = Instantiate(puff, collision.gameObject.transform.position, Quaternion.identity);
+            Instantiate(puff, collision.gameObject.transform.position, Quaternion.identity);
             Vector3 targetPosition = new Vector3(portal.transform.position.x, portal.transform.position.y, collision.gameObject.transform.position.z);
             collision.gameObject.GetComponent<Dagger>().Teleport(targetPosition);
             active = false;
