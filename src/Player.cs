@@ -578,10 +578,9 @@ public class Player : MonoBehaviour
 
     private void TestBalancing()
     {
-        float smallCheckCy = GetComponent<BoxCollider2D>().size.y / 4;
         float collisionSizeY = GetComponent<BoxCollider2D>().size.y;
         float collisionSizeX = GetComponent<BoxCollider2D>().size.x;
-        float rayLength = smallCheckCy;
+        float rayLength = collisionSizeY / 4;
         bool leftRay = false;
         bool midRay = false;
         bool rightRay = false;
@@ -695,7 +694,7 @@ public class Player : MonoBehaviour
     private void MoveOutOfWalls()
     {
         float collisionSize = GetComponent<BoxCollider2D>().size.y / 2;
-        float smallCheckCy = GetComponent<BoxCollider2D>().size.y;
+        float collisionSizeY = GetComponent<BoxCollider2D>().size.y;
         float collisionSizeX = GetComponent<BoxCollider2D>().size.x;
 
         //TOP
@@ -727,7 +726,7 @@ public class Player : MonoBehaviour
         //SIDES
         for (int i = -1; i < 2; i++)
         {
-            Vector2 raycastOrigin = new Vector2(transform.position.x, transform.position.y + i * smallCheckCy / 2);
+            Vector2 raycastOrigin = new Vector2(transform.position.x, transform.position.y + i * collisionSizeY / 2);
             RaycastHit2D hitCorner = Physics2D.Raycast(raycastOrigin, Vector2.right, collisionSize, controller.collisionMask);
             if (hitCorner)
             {
@@ -738,7 +737,7 @@ public class Player : MonoBehaviour
         }
         for (int i = -1; i < 2; i++)
         {
-            Vector2 raycastOrigin = new Vector2(transform.position.x, transform.position.y + i * smallCheckCy / 2);
+            Vector2 raycastOrigin = new Vector2(transform.position.x, transform.position.y + i * collisionSizeY / 2);
             RaycastHit2D hitCorner = Physics2D.Raycast(raycastOrigin, Vector2.left, collisionSize, controller.collisionMask);
             if (hitCorner)
             {
